@@ -180,6 +180,8 @@ public class PluginTests(LoadedPlugin plugin) : IClassFixture<LoadedPlugin>
 	[Theory]
 	[InlineData(5, 0.95f)]
 	[InlineData(20, 0.85f)]
+	[InlineData(30, 0.8f)]
+	[InlineData(31, 0.7975f)]
 	[InlineData(40, 0.775f)]
 	public void StaminaUsageIsScaledForTheLocalCharacterOnly(int points, float factor)
 	{

@@ -154,10 +154,10 @@ private static class UsageMult
 			if (!__instance.IsLocal) {
 			return true;}
 			// 1% less per point up to 10 (×0.9), 0.5% per point up to 30 (×0.8), then 0.25% per
-			// point. A value of 31 is caught by the middle branch first.
+			// point.
 			if (SConfig.staminaUsage.Value <= 10)
 				usage *= (1f - (SConfig.staminaUsage.Value) * 0.01f);
-        	else if (SConfig.staminaUsage.Value >= 11 && SConfig.staminaUsage.Value <= 31)
+        	else if (SConfig.staminaUsage.Value >= 11 && SConfig.staminaUsage.Value <= 30)
                 usage *= (0.9f - ((SConfig.staminaUsage.Value) - 10) * 0.005f);
         	else if (SConfig.staminaUsage.Value >= 31)
                 usage *= (0.8f - ((SConfig.staminaUsage.Value) - 30) * 0.0025f);
