@@ -44,7 +44,7 @@ public class PluginTests(LoadedPlugin plugin) : IClassFixture<LoadedPlugin>
 	private List<string> ToPage1()
 	{
 		var rows = Play();
-		while (rows.FirstOrDefault() != "Page: 1(f1)")
+		for (var presses = 0; presses < 5 && rows.FirstOrDefault() != "Page: 1(f1)"; presses++)
 			rows = Play(keyboard.f1Key);
 		return rows;
 	}
