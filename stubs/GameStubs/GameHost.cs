@@ -51,6 +51,14 @@ public class GameHost
 			key.wasPressedThisFrame = false;
 	}
 
+	/// <summary>A typed line of the start: its frame, then one more to redraw the HUD, and the rows it shows.</summary>
+	public List<string> Play(KeyControl? key = null)
+	{
+		Frame(key);
+		Frame();
+		return HudRows();
+	}
+
 	/// <summary>The texts of the active HUD rows, top to bottom.</summary>
 	public List<string> HudRows() => canvas.children.Select(row => row.gameObject).Where(row => row.activeSelf)
 		.OrderByDescending(row => row.GetComponent<RectTransform>().anchoredPosition.y)

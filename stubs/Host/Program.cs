@@ -39,8 +39,6 @@ while (Console.ReadLine() is { } line)
 			Console.WriteLine($"unknown line: {line}");
 			continue;
 	}
-	host.Frame(key);
-	host.Frame();
-	foreach (var row in host.HudRows())
+	foreach (var row in host.Play(key))
 		Console.WriteLine(row);
 }

@@ -33,19 +33,11 @@ public class PluginTests(LoadedPlugin plugin) : IClassFixture<LoadedPlugin>
 	private static ConfigEntry<int>[] Skills => [SConfig.damageResist, SConfig.hungerDrain, SConfig.staminaUsage,
 		SConfig.poisonResist, SConfig.fireResist, SConfig.coldResist, SConfig.sporeResist];
 
-	/// <summary>A typed line of the start: its frame, then one more to redraw the HUD.</summary>
-	private List<string> Play(KeyControl? key = null)
-	{
-		host.Frame(key);
-		host.Frame();
-		return host.HudRows();
-	}
-
 	private List<string> ToPage1()
 	{
-		var rows = Play();
+		var rows = host.Play();
 		for (var presses = 0; presses < 5 && rows.FirstOrDefault() != "Page: 1(f1)"; presses++)
-			rows = Play(keyboard.f1Key);
+			rows = host.Play(keyboard.f1Key);
 		return rows;
 	}
 
@@ -105,11 +97,11 @@ public class PluginTests(LoadedPlugin plugin) : IClassFixture<LoadedPlugin>
 	{
 		Reset();
 		Assert.Equal(["Page: 2(f1)", "Level: 0", "XP to next level: 1 Points:0", "Fire Resist: 0(f2)", "Cold Resist: 0(f3)",
-			"Spore Resist: 0(f4)"], Play(keyboard.f1Key));
-		Assert.Equal(["Page: 3(f1)", "Level: 0", "XP to next level: 1 Points:0"], Play(keyboard.f1Key));
-		Assert.Equal(["Page: 4(f1)", "Level: 0", "XP to next level: 1 Points:0"], Play(keyboard.f1Key));
-		Assert.Empty(Play(keyboard.f1Key));
-		Assert.Equal(plugin.FirstRows, Play(keyboard.f1Key));
+			"Spore Resist: 0(f4)"], host.Play(keyboard.f1Key));
+		Assert.Equal(["Page: 3(f1)", "Level: 0", "XP to next level: 1 Points:0"], host.Play(keyboard.f1Key));
+		Assert.Equal(["Page: 4(f1)", "Level: 0", "XP to next level: 1 Points:0"], host.Play(keyboard.f1Key));
+		Assert.Empty(host.Play(keyboard.f1Key));
+		Assert.Equal(plugin.FirstRows, host.Play(keyboard.f1Key));
 	}
 
 	[Fact]
@@ -118,14 +110,14 @@ public class PluginTests(LoadedPlugin plugin) : IClassFixture<LoadedPlugin>
 		Reset(27);
 		var points = 7;
 		foreach (var key in new[] { keyboard.f2Key, keyboard.f3Key, keyboard.f4Key, keyboard.f5Key })
-			Assert.Equal($"XP to next level: 6 Points:{--points}", Play(key)[2]);
-		Assert.Equal(["Injury Resist: 1(f2)", "Hunger Drain: 1(f3)", "Stamina Usage: 1(f4)", "Poison Resist: 1(f5)"], Play()[3..]);
-		Play(keyboard.f1Key);
+			Assert.Equal($"XP to next level: 6 Points:{--points}", host.Play(key)[2]);
+		Assert.Equal(["Injury Resist: 1(f2)", "Hunger Drain: 1(f3)", "Stamina Usage: 1(f4)", "Poison Resist: 1(f5)"], host.Play()[3..]);
+		host.Play(keyboard.f1Key);
 		foreach (var key in new[] { keyboard.f2Key, keyboard.f3Key, keyboard.f4Key })
-			Assert.Equal($"XP to next level: 6 Points:{--points}", Play(key)[2]);
-		var rows = Play();
+			Assert.Equal($"XP to next level: 6 Points:{--points}", host.Play(key)[2]);
+		var rows = host.Play();
 		Assert.Equal(["Fire Resist: 1(f2)", "Cold Resist: 1(f3)", "Spore Resist: 1(f4)"], rows[3..]);
-		Assert.Equal(rows, Play(keyboard.f2Key));
+		Assert.Equal(rows, host.Play(keyboard.f2Key));
 	}
 
 	[Fact]
@@ -134,14 +126,14 @@ public class PluginTests(LoadedPlugin plugin) : IClassFixture<LoadedPlugin>
 		Reset(27);
 		foreach (var skill in Skills)
 			skill.Value = 1;
-		Assert.Equal(["Level: 7", "XP to next level: 6 Points:0"], Play(keyboard.f9Key)[1..3]);
+		Assert.Equal(["Level: 7", "XP to next level: 6 Points:0"], host.Play(keyboard.f9Key)[1..3]);
 		host.local.inAirport = true;
-		Play(keyboard.f1Key);
-		Assert.Equal("Fire Resist: 1(f2)", Play(keyboard.f9Key)[3]);
+		host.Play(keyboard.f1Key);
+		Assert.Equal("Fire Resist: 1(f2)", host.Play(keyboard.f9Key)[3]);
 		var rows = ToPage1();
 		Assert.Equal("Level: 7(reset: f9)", rows[1]);
 		Assert.Equal("Injury Resist: 1(f2)", rows[3]);
-		Assert.Equal(["Level: 7(reset: f9)", "XP to next level: 6 Points:7"], Play(keyboard.f9Key)[1..3]);
+		Assert.Equal(["Level: 7(reset: f9)", "XP to next level: 6 Points:7"], host.Play(keyboard.f9Key)[1..3]);
 		Assert.All(Skills, skill => Assert.Equal(0, skill.Value));
 	}
 
@@ -198,11 +190,11 @@ public class PluginTests(LoadedPlugin plugin) : IClassFixture<LoadedPlugin>
 	public void ARestartCarriesOnFromTheConfigFile()
 	{
 		Reset(27);
-		Play(keyboard.f2Key);
+		host.Play(keyboard.f2Key);
 		// The patches of the process that ends go with it.
 		new Harmony(Plugin.Id).UnpatchAll(Plugin.Id);
 		GameHost.LoadPlugins(typeof(Plugin).Assembly);
 		Assert.Equal(["Page: 1(f1)", "Level: 7", "XP to next level: 6 Points:6", "Injury Resist: 1(f2)", "Hunger Drain: 0(f3)",
-			"Stamina Usage: 0(f4)", "Poison Resist: 0(f5)"], Play());
+			"Stamina Usage: 0(f4)", "Poison Resist: 0(f5)"], host.Play());
 	}
 }
