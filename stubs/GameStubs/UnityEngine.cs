@@ -90,16 +90,6 @@ namespace UnityEngine
 	}
 }
 
-namespace UnityEngine.SceneManagement
-{
-	public static class SceneManager;
-}
-
-namespace UnityEngine.Rendering.VirtualTexturing
-{
-	public static class Debugging;
-}
-
 namespace UnityEngine.InputSystem
 {
 	public class KeyControl

@@ -2,9 +2,7 @@ using BepInEx;
 using HarmonyLib;
 using UnityEngine;
 using UnityEngine.InputSystem;
-using UnityEngine.SceneManagement;
 using TKSrpgskills.Utils;
-using static UnityEngine.Rendering.VirtualTexturing.Debugging;
 using TKSrpgskills.Scripts;
 
 // ReSharper disable InconsistentNaming

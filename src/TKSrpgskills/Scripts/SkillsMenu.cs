@@ -1,7 +1,6 @@
 using BepInEx;
 using HarmonyLib;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using TKSrpgskills.Utils;
 using TMPro;
 using UnityEngine.InputSystem;
