@@ -64,7 +64,7 @@ public class AddStatusPatch
     /// discount and then a smaller one per point.
     /// </summary>
     [HarmonyPrefix]
-    static void ModifyInjury(CharacterAfflictions.STATUSTYPE statusType, ref float amount)
+    static void ModifyStatus(CharacterAfflictions.STATUSTYPE statusType, ref float amount)
     {
         if (statusType == CharacterAfflictions.STATUSTYPE.Injury)
         {
