@@ -10,7 +10,7 @@ public class Plugin : BaseUnityPlugin
 {
     public const string Id = "com.github.Valtarel.TKSrpgskills";
     private readonly Harmony _harmony = new(Id);
-    internal static new ManualLogSource Log { get; private set; } = null!;
+    internal static ManualLogSource Log { get; private set; } = null!;
 
     /// <summary>
     /// Log is assigned first because the load message uses it. SConfig fields stay null until
