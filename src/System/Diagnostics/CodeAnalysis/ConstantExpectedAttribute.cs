@@ -2,7 +2,7 @@ namespace System.Diagnostics.CodeAnalysis;
 
 /// <summary>Indicates that the specified method parameter expects a constant value.</summary>
 /// <remarks>
-/// The constant value may have a well-defined set of values (such as with <see cref="TBD:System.Runtime.CompilerServices.CallerArgumentExpressionAttribute" />) or
+/// The constant value may have a well-defined set of values (such as with <see cref="T:System.Runtime.CompilerServices.CallerArgumentExpressionAttribute" />) or
 /// may have a well-defined range of values with upper and lower bounds defined.
 /// </remarks>
 [AttributeUsage(AttributeTargets.Parameter, Inherited = false)]
